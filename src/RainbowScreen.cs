@@ -27,8 +27,8 @@ public class RainbowScreen : Form
     {
         // Increase the offset by 5 pixels for the right-to-left effect
         offset += 5;
-        // Reset the offset to 0 once it goes beyond the form width
-        if (offset > this.Width)
+        // Reset the offset to 0 after one full 360-pixel color cycle, so the rainbow does not jump
+        if (offset >= 360)
         {
             offset = 0;
         }

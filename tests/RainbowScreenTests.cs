@@ -54,17 +54,17 @@ public class RainbowScreenTests
     }
 
     [Fact]
-    public void OffsetWrapsToZeroOnlyPastTheWidth()
+    public void OffsetWrapsToZeroAfterOneColorCycle()
     {
         RainbowScreen form = new RainbowScreen();
         Color[] first = Row(form);
         object timer = Field(form, "timer");
         MethodInfo onTick = timer.GetType().GetMethod("OnTick", BindingFlags.NonPublic | BindingFlags.Instance);
-        for (int i = 0; i < form.Width / 5; i++)
+        for (int i = 0; i < 360 / 5 - 1; i++)
         {
             onTick.Invoke(timer, new object[] { EventArgs.Empty });
         }
-        Assert.Equal(form.Width, Field(form, "offset"));
+        Assert.Equal(355, Field(form, "offset"));
         onTick.Invoke(timer, new object[] { EventArgs.Empty });
         Assert.Equal(0, Field(form, "offset"));
         Assert.Equal(first, Row(form));
